@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class ApplyColorsToPlayerSelection : MonoBehaviour
 {
@@ -22,6 +23,7 @@ public class ApplyColorsToPlayerSelection : MonoBehaviour
         Color[] colors = ColorManager.Instance.playerColors;
         for (int b = 0; b < players.Length; b++)
         {
+            players[b].GetComponent<Image>().color = colors[b];
         }
     }
 }

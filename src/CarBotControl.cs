@@ -32,7 +32,7 @@ public class CarBotControl : MonoBehaviour
         // Applied once, in Start. At 0.9 the bot's top speed is 90% of the car's.
         carMovement.maxSpeed *= speedReductionValue;
 
-        trackPoints = FindObjectOfType<TrackPath>().GetTrackPoints();
+        trackPoints = FindObjectOfType<CheckPointPath>().GetTrackPoints();
         UpdateTargetPosition();
     }
 

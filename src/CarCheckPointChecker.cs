@@ -67,10 +67,10 @@ public class CarCheckPointChecker : MonoBehaviour{
     }
 
     public void UpdateDrivenDistance(){
-        // Progress is (lap-1)*totalCheckPoints + nextIndex. With totalCheckPoints 5, lap 2 and
-        // next index 3 this is 5+3 = 8. Ranking reads it together with the distance to the next
-        // checkpoint.
-        checkPointsData.totalCheckpointsReached = ((currentLap - 1) * totalCheckPoints) + nextCheckPointIndex;
+        // Progress is (lap-1)*(totalCheckPoints+1) + nextIndex, as a lap has totalCheckPoints+1
+        // checkpoints. With totalCheckPoints 5, lap 2 and next index 3 this is 6+3 = 9. Ranking
+        // reads it together with the distance to the next checkpoint.
+        checkPointsData.totalCheckpointsReached = ((currentLap - 1) * (totalCheckPoints + 1)) + nextCheckPointIndex;
         float distToNextCheckPoint = Vector2.Distance(transform.position, checkPointPath.GetNodesList()[nextCheckPointIndex].transform.position);
         checkPointsData.distanceToNextCheckPoint = distToNextCheckPoint;
     }
