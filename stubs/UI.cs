@@ -85,9 +85,13 @@ namespace UnityEngine.UI
         public class ButtonClickedEvent : UnityEvent { }
     }
 
+    // Turning one toggle of a group on turns the others off.
+    public class ToggleGroup : Behaviour { }
+
     public class Toggle : Selectable
     {
         bool on;
+        public ToggleGroup group;
         public ToggleEvent onValueChanged = new ToggleEvent();
 
         public bool isOn
@@ -97,6 +101,13 @@ namespace UnityEngine.UI
             {
                 if (on == value) return;
                 on = value;
+                if (value && group)
+                {
+                    foreach (Toggle other in FindObjectsOfType<Toggle>())
+                    {
+                        if (other != this && other.group == group) other.isOn = false;
+                    }
+                }
                 onValueChanged.Invoke(value);
             }
         }
@@ -118,7 +129,7 @@ namespace UnityEngine.UI
             get => current;
             set
             {
-                float clamped = System.Math.Clamp(value, min, max);
+                float clamped = System.MathF.Min(System.MathF.Max(value, min), max);
                 if (current == clamped) return;
                 current = clamped;
                 onValueChanged.Invoke(clamped);
