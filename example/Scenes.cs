@@ -222,7 +222,7 @@ public static class Scenes
         for (int i = 0; i < 10; i++)
         {
             gameManager.startPositions[i] = new GameObject("StartPosition" + i).transform;
-            gameManager.startPositions[i].position = new Vector3(7.4f + 1.2f * (i % 2), -1.5f - 0.5f * (i / 2), 0);
+            gameManager.startPositions[i].position = new Vector3(7.4f + 1.2f * (i % 2), -2f - 0.6f * (i / 2), 0);
             gameManager.startPositions[i].rotation = Quaternion.Euler(0, 0, 90);
         }
         New<RankManager>("RankManager");

@@ -73,7 +73,7 @@ public class CarMovement : MonoBehaviour
         else{
             stuckTimer += Time.deltaTime;
             if(stuckTimer > 1){
-                transform.Translate(-transform.right * 0.1f);
+                transform.Translate(-Vector3.right * 0.1f);
                 stuckTimer = 0f;
             }
         }

@@ -122,8 +122,9 @@ namespace UnityEngine
             Wake();
         }
 
-        // Forgets every object, key, setting and saved file: a fresh start of the player.
-        public static void Reset()
+        // Forgets every object and key: a fresh start of the player. Its PlayerPrefs and saved
+        // files go too, unless keepSaved.
+        public static void Reset(bool keepSaved = false)
         {
             foreach (GameObject g in all.ToList()) DestroyNow(g);
             coroutines.Clear();
@@ -132,9 +133,10 @@ namespace UnityEngine
             keys.Clear();
             sceneToLoad = null;
             SceneManager.Clear();
-            PlayerPrefs.DeleteAll();
             Time.time = Time.unscaledTime = 0;
             Time.timeScale = 1;
+            if (keepSaved) return;
+            PlayerPrefs.DeleteAll();
             Application.persistentDataPath = Directory.CreateTempSubdirectory("player-data").FullName;
         }
     }
