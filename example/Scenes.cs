@@ -229,7 +229,7 @@ public static class Scenes
 
         BoxCollider2D boost = New<BoxCollider2D>("SpeedBoost");
         boost.isTrigger = true;
-        boost.transform.position = new Vector3(-8, 0, 0);
+        boost.transform.position = new Vector3(-7, 1.5f, 0);
         boost.gameObject.AddComponent<SpeedBoostPickup>();
 
         // Each player's controls of every scheme; only the chosen scheme stays shown.

@@ -135,6 +135,8 @@ namespace UnityEngine
             SceneManager.Clear();
             Time.time = Time.unscaledTime = 0;
             Time.timeScale = 1;
+            Screen.width = 1920;
+            Screen.height = 1080;
             if (keepSaved) return;
             PlayerPrefs.DeleteAll();
             Application.persistentDataPath = Directory.CreateTempSubdirectory("player-data").FullName;

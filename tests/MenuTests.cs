@@ -296,7 +296,6 @@ public class MenuTests
             few.disableOnLowerCount = true;
             few.disableOnGreaterCount = false;
         });
-        Host.Frame();
         Assert.True(info.activeSelf);
         Assert.False(manyPlayers.activeSelf);
         Assert.True(fewPlayers.activeSelf);

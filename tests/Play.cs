@@ -28,6 +28,11 @@ static class Play
     public static void Race()
     {
         Load(Scenes.MainMenu);
+        StartRace();
+    }
+
+    public static void StartRace()
+    {
         Click(Find<LevelSelectionButton>().GetComponent<Button>());
         Click(Scenes.playButton);
         Host.Frames(2);
@@ -38,7 +43,7 @@ static class Play
     {
         Host.Reset();
         SceneManager.sceneLoaded += (scene, mode) => build();
-        Load("Test", 1);
+        Load("Test", 2);
     }
 
     public static T Find<T>() where T : UnityEngine.Object
