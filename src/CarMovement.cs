@@ -49,7 +49,7 @@ public class CarMovement : MonoBehaviour
         rb.mass = weight;
 
         if(speedBoostTimeLeft>0){
-            // During a boost the cap is fixed at 4. When the boost ends it goes back to
+            // During a boost the cap is fixed at 4. Once the boost ends it goes back to
             // normalSpeed, which throws away any multiplier set by SetSpeedMultiplier.
             maxSpeed = 4f;
             speedBoostTimeLeft -= Time.deltaTime;
