@@ -71,14 +71,14 @@ namespace UnityEngine
         internal static void Step()
         {
             float dt = Time.deltaTime;
-            List<GameObject> scene = Host.Scene().Where(g => g.activeInHierarchy).ToList();
-            foreach (Rigidbody2D rb in scene.SelectMany(g => g.components).OfType<Rigidbody2D>().Where(r => r.simulated))
+            List<Component> scene = Host.ActiveComponents().ToList();
+            foreach (Rigidbody2D rb in scene.OfType<Rigidbody2D>().Where(r => r.simulated))
             {
                 rb.velocity += rb.force / rb.mass * dt;
                 rb.force = Vector2.zero;
                 rb.transform.position += (Vector3)(rb.velocity * dt);
             }
-            List<Collider2D> colliders = scene.SelectMany(g => g.components).OfType<Collider2D>().Where(c => c.enabled).ToList();
+            List<Collider2D> colliders = scene.OfType<Collider2D>().Where(c => c.enabled).ToList();
             touching.RemoveWhere(p => !p.Item1 || !p.Item2);
             foreach (Collider2D body in colliders)
             {

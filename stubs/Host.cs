@@ -26,9 +26,9 @@ namespace UnityEngine
         public static GameObject Prefab(string name) => new GameObject(name) { prefab = true };
 
         internal static IEnumerable<GameObject> Scene() => all.Where(g => !g.destroyed && !g.transform.root.gameObject.prefab);
+        internal static IEnumerable<Component> ActiveComponents() => Scene().Where(g => g.activeInHierarchy).SelectMany(g => g.components);
 
-        static List<MonoBehaviour> Behaviours() =>
-            Scene().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+        static List<MonoBehaviour> Behaviours() => ActiveComponents().OfType<MonoBehaviour>().ToList();
 
         static bool Runs(MonoBehaviour b) => b.Alive && b.enabled && b.gameObject.activeInHierarchy;
 
