@@ -84,7 +84,7 @@ public class PlayerCarControlJoystick : MonoBehaviour, IDragHandler,IPointerDown
 
         Vector3 screenPosition;
         screenPosition = eventData.position;
-        downPosition = Camera.main.ScreenToWorldPoint(screenPosition);
+        downPosition = myCamera.ScreenToWorldPoint(screenPosition);
 
         // The pad jumps under the finger. The anchored position, which is a UI value, is
         // subtracted from a world position, and z is cleared below so the pad stays on the UI
@@ -100,7 +100,7 @@ public class PlayerCarControlJoystick : MonoBehaviour, IDragHandler,IPointerDown
     public void OnDrag(PointerEventData eventData){
         Vector3 screenPosition;
         screenPosition = eventData.position;
-        Vector3 mapUIPos = Camera.main.ScreenToWorldPoint(screenPosition);
+        Vector3 mapUIPos = myCamera.ScreenToWorldPoint(screenPosition);
 
         Vector3 leftWorldPos = downPosition + leftVector;
         Vector3 rightWorldPos = downPosition + rightVector;

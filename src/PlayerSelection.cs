@@ -24,10 +24,8 @@ public class PlayerSelection : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Defaults to 1. The manager receives the loaded value before clamping, so an out-of-range
-        // stored count reaches it unclamped.
+        // Defaults to 1.
         playerCount = PlayerPrefs.GetInt("PlayerCount", 1);
-        PlayerCountManager.Instance.playerCount = playerCount;
 
         // Clamping to minPlayers..maxPlayers also disables whichever button would leave that
         // range.
@@ -41,6 +39,7 @@ public class PlayerSelection : MonoBehaviour
             decreaseButton.interactable = false;
             playerCount = minPlayers;
         }
+        PlayerCountManager.Instance.playerCount = playerCount;
 
         SpawnCars();
 
