@@ -71,8 +71,7 @@ public class CarCheckPointChecker : MonoBehaviour{
         // checkpoints. With totalCheckPoints 5, lap 2 and next index 3 this is 6+3 = 9. Ranking
         // reads it together with the distance to the next checkpoint.
         checkPointsData.totalCheckpointsReached = ((currentLap - 1) * (totalCheckPoints + 1)) + nextCheckPointIndex;
-        float distToNextCheckPoint = Vector2.Distance(transform.position, checkPointPath.GetNodesList()[nextCheckPointIndex].transform.position);
-        checkPointsData.distanceToNextCheckPoint = distToNextCheckPoint;
+        checkPointsData.distanceToNextCheckPoint = Vector2.Distance(transform.position, checkPointPath.GetNodesList()[nextCheckPointIndex].transform.position);
     }
 
 

@@ -14,8 +14,7 @@ public class CarID : MonoBehaviour
         // are left undriven.
         if(playerID>=0 && playerID < PlayerCountManager.Instance.playerCount){
             PlayerControlButton[] controlButtons = FindObjectsOfType<PlayerControlButton>();
-            int l = controlButtons.Length;
-            for (int i = 0; i < l; i++)
+            for (int i = 0; i < controlButtons.Length; i++)
             {
                 if(controlButtons[i].controlID == playerID){
                     controlButtons[i].SetPlayerToControl(GetComponent<CarMovement>());
@@ -23,8 +22,7 @@ public class CarID : MonoBehaviour
             }
 
             PlayerControlTapButton[] tapControlButtons = FindObjectsOfType<PlayerControlTapButton>();
-            int l3 = tapControlButtons.Length;
-            for (int i = 0; i < l3; i++)
+            for (int i = 0; i < tapControlButtons.Length; i++)
             {
                 if(tapControlButtons[i].controlID == playerID){
                     tapControlButtons[i].SetPlayerToControl(GetComponent<CarMovement>());
@@ -32,8 +30,7 @@ public class CarID : MonoBehaviour
             }
 
             PlayerControlSwitchButton[] switcControlButtons = FindObjectsOfType<PlayerControlSwitchButton>();
-            int l4 = switcControlButtons.Length;
-            for (int i = 0; i < l4; i++)
+            for (int i = 0; i < switcControlButtons.Length; i++)
             {
                 if(switcControlButtons[i].controlID == playerID){
                     switcControlButtons[i].SetPlayerToControl(GetComponent<CarMovement>());
@@ -41,8 +38,7 @@ public class CarID : MonoBehaviour
             }
 
             PlayerCarControlJoystick[] joystickController = FindObjectsOfType<PlayerCarControlJoystick>();
-            int l5 = joystickController.Length;
-            for (int i = 0; i < l5; i++)
+            for (int i = 0; i < joystickController.Length; i++)
             {
                 if(joystickController[i].controlID == playerID){
                     joystickController[i].SetPlayerToControl(GetComponent<CarMovement>());

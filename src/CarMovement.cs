@@ -127,20 +127,16 @@ public class CarMovement : MonoBehaviour
     public float GetSpeedT(){
         // Maps the 2..3 maxSpeed range to 0..1. Boosted or multiplied speeds can give values
         // outside it.
-        float t = (maxSpeed - 2f)/ (1f);
-        return t;
+        return (maxSpeed - 2f)/(3f-2f);
     }
     public float GetSteeringT(){
-        float t = (steering - 30f)/(90f-30f);
-        return t;
+        return (steering - 30f)/(90f-30f);
     }
     public float GetDriftT(){
-        float t = (antiDriftFactor - 3f)/(30f-3f);
-        return t;
+        return (antiDriftFactor - 3f)/(30f-3f);
     }
     public float GetWeightT(){
-        float t = (weight - 100f)/(7000f-100f);
-        return t;
+        return (weight - 100f)/(7000f-100f);
     }
 
 

@@ -12,10 +12,9 @@ public class CheckPointPath : MonoBehaviour
         // The index follows hierarchy order and counts only children with a CheckPoint component,
         // so reordering children changes the lap route.
         Transform[] pathTransforms = GetComponentsInChildren<Transform>();
-        int l = pathTransforms.Length;
         nodes = new List<Transform>();
         int index = 0;
-        for (int i = 0; i < l; i++)
+        for (int i = 0; i < pathTransforms.Length; i++)
         {
             // GetComponentsInChildren includes the parent itself, which is not a node.
             if(pathTransforms[i] != transform){
@@ -40,18 +39,16 @@ public class CheckPointPath : MonoBehaviour
     private void OnDrawGizmosSelected(){
         Gizmos.color = pathColor;
         Transform[] pathTransforms = GetComponentsInChildren<Transform>();
-        int l = pathTransforms.Length;
         // Rebuilds nodes in the editor for drawing. This overwrites the runtime list if called
         // while playing.
         nodes = new List<Transform>();
-        for (int i = 0; i < l; i++)
+        for (int i = 0; i < pathTransforms.Length; i++)
         {
             if(pathTransforms[i] != transform){
                 nodes.Add(pathTransforms[i]);
             }
         }
-        int nodesLn = nodes.Count;
-        for (int i = 0; i < nodesLn; i++)
+        for (int i = 0; i < nodes.Count; i++)
         {
             Vector3 curNode = nodes[i].position;
             Vector3 oldNode = Vector3.zero;

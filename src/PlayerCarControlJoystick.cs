@@ -82,9 +82,7 @@ public class PlayerCarControlJoystick : MonoBehaviour, IDragHandler,IPointerDown
     private void HandlePointerDown(PointerEventData eventData){
         
 
-        Vector3 screenPosition;
-        screenPosition = eventData.position;
-        downPosition = myCamera.ScreenToWorldPoint(screenPosition);
+        downPosition = myCamera.ScreenToWorldPoint(eventData.position);
 
         // The pad jumps under the finger. The anchored position, which is a UI value, is
         // subtracted from a world position, and z is cleared below so the pad stays on the UI
@@ -98,15 +96,13 @@ public class PlayerCarControlJoystick : MonoBehaviour, IDragHandler,IPointerDown
     }
 
     public void OnDrag(PointerEventData eventData){
-        Vector3 screenPosition;
-        screenPosition = eventData.position;
-        Vector3 mapUIPos = myCamera.ScreenToWorldPoint(screenPosition);
+        Vector3 mapUIPos = myCamera.ScreenToWorldPoint(eventData.position);
 
         Vector3 leftWorldPos = downPosition + leftVector;
         Vector3 rightWorldPos = downPosition + rightVector;
         // The knob follows the finger relative to where the touch began.
-        transform.position = (backgroundTransform.position) + (mapUIPos - downPosition);
-        float jstickOffset = (Vector3.Distance(downPosition,mapUIPos));
+        transform.position = backgroundTransform.position + (mapUIPos - downPosition);
+        float jstickOffset = Vector3.Distance(downPosition,mapUIPos);
         // Clamped to 1 world unit, then scaled by 1.3 below, so steering tops out at 1.3.
         jstickOffset = Mathf.Min(jstickOffset,1);
         

@@ -24,8 +24,7 @@ public class PlayerControlButton : MonoBehaviour, IPointerDownHandler,IPointerEn
         GetComponent<Button>().image.enabled = false;
         GetComponent<Button>().interactable=false;
         Image[] imgs = GetComponentsInChildren<Image>();
-        int l = imgs.Length;
-        for (int i = 0; i < l; i++)
+        for (int i = 0; i < imgs.Length; i++)
         {
             imgs[i].enabled = false;
         }
@@ -38,8 +37,7 @@ public class PlayerControlButton : MonoBehaviour, IPointerDownHandler,IPointerEn
         GetComponent<Button>().image.enabled = true;
         GetComponent<Button>().interactable=true;
         Image[] imgs = GetComponentsInChildren<Image>();
-        int l = imgs.Length;
-        for (int i = 0; i < l; i++)
+        for (int i = 0; i < imgs.Length; i++)
         {
             imgs[i].enabled = true;
         }

@@ -23,8 +23,7 @@ public class PlayerControlSwitchButton : MonoBehaviour, IPointerDownHandler,IPoi
         GetComponent<Button>().image.enabled = false;
         GetComponent<Button>().interactable=false;
         Image[] imgs = GetComponentsInChildren<Image>();
-        int l = imgs.Length;
-        for (int i = 0; i < l; i++)
+        for (int i = 0; i < imgs.Length; i++)
         {
             imgs[i].enabled = false;
         }
@@ -40,8 +39,7 @@ public class PlayerControlSwitchButton : MonoBehaviour, IPointerDownHandler,IPoi
         GetComponent<Button>().image.enabled = true;
         GetComponent<Button>().interactable=true;
         Image[] imgs = GetComponentsInChildren<Image>();
-        int l = imgs.Length;
-        for (int i = 0; i < l; i++)
+        for (int i = 0; i < imgs.Length; i++)
         {
             imgs[i].enabled = true;
         }

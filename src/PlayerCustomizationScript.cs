@@ -47,8 +47,7 @@ public class PlayerCustomizationScript : MonoBehaviour
         ColorManager.Instance.SavePlayerColors();
 
         //visualize changes in car selection menu --> FindObjectOfType we load the CarOutlineHandler (for the cars) of each player
-        PlayerSelection ps = FindObjectOfType<PlayerSelection>();
-        ps.VisualizeSelectedPlayers();
+        FindObjectOfType<PlayerSelection>().VisualizeSelectedPlayers();
 
         // visualize changes in player_select menu UI
         CarSelectionUIDisplay[] uiDisplays = FindObjectsOfType<CarSelectionUIDisplay>();
