@@ -36,7 +36,7 @@ public class LevelManager : MonoBehaviour
             // The scene named "MainMenu" never gets an escape menu.
             if (SceneManager.GetActiveScene().name != "MainMenu")
             {
-                escapeCanvas = Instantiate(escapeCanvasPrefab, new Vector3(0,0,0), Quaternion.identity);
+                escapeCanvas = Instantiate(escapeCanvasPrefab, Vector3.zero, Quaternion.identity);
             }
         }
     }

@@ -10,8 +10,8 @@ public class PlayerCarControlJoystick : MonoBehaviour, IDragHandler,IPointerDown
     private Vector3 originalPosition;
     public Transform backgroundTransform;
     private Vector3 backgroundTransformOriginalPos;
-    public Vector3 leftVector = new Vector3(-1,0,0);
-    public Vector3 rightVector = new Vector3(1,0,0);
+    public Vector3 leftVector = Vector3.left;
+    public Vector3 rightVector = Vector3.right;
     private Vector3 backgroundAnchorPos;
 
     public float imageAlpha = 0.6f;
