@@ -28,8 +28,8 @@ public class BorderController : MonoBehaviour
     {
         // Vector from camera to top-right screen corner, i.e. half the visible width and height in
         // world units.
-        var worldScreenHeight = myCamera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, zOffset)) - myCamera.transform.position;
-        Vector3 localscale = worldScreenHeight;
+        var halfScreenSize = myCamera.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, zOffset)) - myCamera.transform.position;
+        Vector3 localscale = halfScreenSize;
         // Border thickness stays at scale 1; the length is 2.1 half-widths, slightly wider than
         // the screen so corners overlap.
         localscale.y = 1f;
@@ -41,7 +41,7 @@ public class BorderController : MonoBehaviour
             posVec = myCamera.transform.position;
             // Places the collider just outside the top edge by adding its own half-height, so its
             // inner face touches the screen edge plus the offset.
-            posVec.y += worldScreenHeight.y + topBorder.GetComponent<Collider2D>().bounds.extents.y + topBorderYOffset;
+            posVec.y += halfScreenSize.y + topBorder.GetComponent<Collider2D>().bounds.extents.y + topBorderYOffset;
             posVec.z += zOffset;
             topBorder.transform.position = posVec;
             topBorder.transform.localScale = localscale;
@@ -51,14 +51,14 @@ public class BorderController : MonoBehaviour
         {
             posVec = myCamera.transform.position;
             // Mirror of the top border, measured downward from the camera.
-            posVec.y -= worldScreenHeight.y + bottomBorder.GetComponent<Collider2D>().bounds.extents.y + bottomBorderYOffset;
+            posVec.y -= halfScreenSize.y + bottomBorder.GetComponent<Collider2D>().bounds.extents.y + bottomBorderYOffset;
             posVec.z += zOffset;
             bottomBorder.transform.position = posVec;
             bottomBorder.transform.localScale = localscale;
         }
 
         // Left
-        localscale = worldScreenHeight;
+        localscale = halfScreenSize;
         // Side borders swap axes: thickness 1 in x, length 2.1 half-heights in y.
         localscale.x = 1f;
         localscale.y *= 2.1f;
@@ -66,7 +66,7 @@ public class BorderController : MonoBehaviour
         {
             posVec = myCamera.transform.position;
             // Runs every frame, so borders follow camera movement and resolution changes.
-            posVec.x -= worldScreenHeight.x + leftBorder.GetComponent<Collider2D>().bounds.extents.x + leftBorderXOffset;
+            posVec.x -= halfScreenSize.x + leftBorder.GetComponent<Collider2D>().bounds.extents.x + leftBorderXOffset;
             posVec.z += zOffset;
             leftBorder.transform.position = posVec;
             leftBorder.transform.localScale = localscale;
@@ -76,7 +76,7 @@ public class BorderController : MonoBehaviour
         if (rightBorder)
         {
             posVec = myCamera.transform.position;
-            posVec.x += worldScreenHeight.x + rightBorder.GetComponent<Collider2D>().bounds.extents.x + rightBorderXOffset;
+            posVec.x += halfScreenSize.x + rightBorder.GetComponent<Collider2D>().bounds.extents.x + rightBorderXOffset;
             posVec.z += zOffset;
             rightBorder.transform.position = posVec;
             rightBorder.transform.localScale = localscale;

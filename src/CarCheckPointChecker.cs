@@ -32,7 +32,7 @@ public class CarCheckPointChecker : MonoBehaviour{
         checkPointPath = FindObjectOfType<CheckPointPath>();
         // Checkpoint indices run from 0 to Count-1, so this stores the highest index;
         // NextCheckPoint wraps to 0 only after that index is passed. With 6 checkpoints this is 5.
-        totalCheckPoints = checkPointPath.GetNodesList().Count - 1;
+        totalCheckPoints = checkPointPath.GetCheckPoints().Count - 1;
         checkPointsData = new CarCheckPointsData(GetCarID(),0,0);
         maxLaps = GameManager.Instance.maxLaps;
         // Fills distanceToNextCheckPoint before any checkpoint is hit, so ranking has a value from
@@ -71,7 +71,7 @@ public class CarCheckPointChecker : MonoBehaviour{
         // checkpoints. With totalCheckPoints 5, lap 2 and next index 3 this is 6+3 = 9. Ranking
         // reads it together with the distance to the next checkpoint.
         checkPointsData.totalCheckpointsReached = ((currentLap - 1) * (totalCheckPoints + 1)) + nextCheckPointIndex;
-        checkPointsData.distanceToNextCheckPoint = Vector2.Distance(transform.position, checkPointPath.GetNodesList()[nextCheckPointIndex].transform.position);
+        checkPointsData.distanceToNextCheckPoint = Vector2.Distance(transform.position, checkPointPath.GetCheckPoints()[nextCheckPointIndex].transform.position);
     }
 
 

@@ -29,19 +29,19 @@ public class CarID : MonoBehaviour
                 }
             }
 
-            PlayerControlSwitchButton[] switcControlButtons = FindObjectsOfType<PlayerControlSwitchButton>();
-            for (int i = 0; i < switcControlButtons.Length; i++)
+            PlayerControlSwitchButton[] switchControlButtons = FindObjectsOfType<PlayerControlSwitchButton>();
+            for (int i = 0; i < switchControlButtons.Length; i++)
             {
-                if(switcControlButtons[i].controlID == playerID){
-                    switcControlButtons[i].SetPlayerToControl(GetComponent<CarMovement>());
+                if(switchControlButtons[i].controlID == playerID){
+                    switchControlButtons[i].SetPlayerToControl(GetComponent<CarMovement>());
                 }
             }
 
-            PlayerCarControlJoystick[] joystickController = FindObjectsOfType<PlayerCarControlJoystick>();
-            for (int i = 0; i < joystickController.Length; i++)
+            PlayerCarControlJoystick[] joystickControllers = FindObjectsOfType<PlayerCarControlJoystick>();
+            for (int i = 0; i < joystickControllers.Length; i++)
             {
-                if(joystickController[i].controlID == playerID){
-                    joystickController[i].SetPlayerToControl(GetComponent<CarMovement>());
+                if(joystickControllers[i].controlID == playerID){
+                    joystickControllers[i].SetPlayerToControl(GetComponent<CarMovement>());
                 }
             }
             

@@ -44,12 +44,12 @@ public class CarSelectionUIDisplay : MonoBehaviour
         // Each car prefab needs SpriteRenderer, CarMovement and CarOutlineHandler with an outline
         // sprite, or this throws.
         carOutlineImage.sprite = carObj.GetComponent<CarOutlineHandler>().outlineObject.GetComponent<SpriteRenderer>().sprite;
-        CarMovement CM = carObj.GetComponent<CarMovement>();
-        speedSlider.value = CM.GetSpeedT();
-        handlingSlider.value = CM.GetSteeringT();
-        driftSlider.value = CM.GetDriftT();
-        weightSlider.value = CM.GetWeightT();
-        carTextMesh.text = CM.carName;
+        CarMovement carMovement = carObj.GetComponent<CarMovement>();
+        speedSlider.value = carMovement.GetSpeedT();
+        handlingSlider.value = carMovement.GetSteeringT();
+        driftSlider.value = carMovement.GetDriftT();
+        weightSlider.value = carMovement.GetWeightT();
+        carTextMesh.text = carMovement.carName;
         // Showing a car also selects and saves it, including the initial display from Start.
         CarSelectionManager.Instance.ChangeCar(playerID, carIndexInSelectionManager);
     }

@@ -5,7 +5,7 @@ public class CheckPointPath : MonoBehaviour
 {
     public Color pathColor = Color.blue;
     private List<Transform> nodes = new List<Transform>();
-    private List<CheckPoint> trackNodes = new List<CheckPoint>();
+    private List<CheckPoint> checkPoints = new List<CheckPoint>();
 
  
     void Start(){
@@ -22,7 +22,7 @@ public class CheckPointPath : MonoBehaviour
                 if(pathTransforms[i].GetComponent<CheckPoint>()){
                     pathTransforms[i].GetComponent<CheckPoint>().checkPointIndex = index;
                     index++;
-                    trackNodes.Add(pathTransforms[i].GetComponent<CheckPoint>());
+                    checkPoints.Add(pathTransforms[i].GetComponent<CheckPoint>());
                 }
             }
         }
@@ -32,8 +32,8 @@ public class CheckPointPath : MonoBehaviour
         return nodes;
     }
 
-    public List<CheckPoint> GetNodesList(){
-        return trackNodes;
+    public List<CheckPoint> GetCheckPoints(){
+        return checkPoints;
     }
 
     private void OnDrawGizmosSelected(){

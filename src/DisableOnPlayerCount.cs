@@ -8,15 +8,14 @@ public class DisableOnPlayerCount : MonoBehaviour
 
     private void Start()
     {
-        // This local hides the field; the field is reached through this.playerCount.
-        int playerCount = PlayerCountManager.Instance.playerCount;
+        int currentPlayerCount = PlayerCountManager.Instance.playerCount;
         // Both checks can apply. With the default threshold of 2, the object is hidden when there
         // are more than 2 players.
-        if (disableOnGreaterCount && playerCount > this.playerCount)
+        if (disableOnGreaterCount && currentPlayerCount > playerCount)
         {
             gameObject.SetActive(false);
         }
-        if (disableOnLowerCount && playerCount <= this.playerCount)
+        if (disableOnLowerCount && currentPlayerCount <= playerCount)
         {
             gameObject.SetActive(false);
         }

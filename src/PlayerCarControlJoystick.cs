@@ -96,25 +96,25 @@ public class PlayerCarControlJoystick : MonoBehaviour, IDragHandler,IPointerDown
     }
 
     public void OnDrag(PointerEventData eventData){
-        Vector3 mapUIPos = myCamera.ScreenToWorldPoint(eventData.position);
+        Vector3 dragPosition = myCamera.ScreenToWorldPoint(eventData.position);
 
         Vector3 leftWorldPos = downPosition + leftVector;
         Vector3 rightWorldPos = downPosition + rightVector;
         // The knob follows the finger relative to where the touch began.
-        transform.position = backgroundTransform.position + (mapUIPos - downPosition);
-        float jstickOffset = Vector3.Distance(downPosition,mapUIPos);
+        transform.position = backgroundTransform.position + (dragPosition - downPosition);
+        float joystickOffset = Vector3.Distance(downPosition,dragPosition);
         // Clamped to 1 world unit, then scaled by 1.3 below, so steering tops out at 1.3.
-        jstickOffset = Mathf.Min(jstickOffset,1);
+        joystickOffset = Mathf.Min(joystickOffset,1);
         
         // Chooses left or right by which side point is nearer. The straight direction is only set
         // on release or exit.
-        if(Vector3.Distance(mapUIPos,leftWorldPos) < Vector3.Distance(mapUIPos,rightWorldPos)){
+        if(Vector3.Distance(dragPosition,leftWorldPos) < Vector3.Distance(dragPosition,rightWorldPos)){
             myPlayer.SetCarDirection(CarMovement.carDirectionEnum.left);
-            myPlayer.SetSteeringT(jstickOffset*1.3f);
+            myPlayer.SetSteeringT(joystickOffset*1.3f);
         }
         else{
             myPlayer.SetCarDirection(CarMovement.carDirectionEnum.right);
-            myPlayer.SetSteeringT(jstickOffset*1.3f);
+            myPlayer.SetSteeringT(joystickOffset*1.3f);
         }
     }
 

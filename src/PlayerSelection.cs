@@ -90,11 +90,10 @@ public class PlayerSelection : MonoBehaviour
 
         bool botsAreEnabled = PlayerCountManager.Instance.botEnabled;
         int botsToSpawnMin = PlayerCountManager.Instance.minPlayersBotFillCount;
-        // This local shadows the field. The label below uses the field (this.playerCount).
-        int playerCount = PlayerCountManager.Instance.playerCount;
+        int activePlayerCount = PlayerCountManager.Instance.playerCount;
         for (int a = 0; a < menuCars.Length; a++)
         {
-            if(a < playerCount)
+            if(a < activePlayerCount)
             {
                 menuCars[a].SetActive(true);
                 menuCars[a].GetComponent<CarOutlineHandler>().outlineObject.GetComponent<SpriteRenderer>().color = colors[a];
@@ -114,13 +113,13 @@ public class PlayerSelection : MonoBehaviour
         }
         // With one player, slot 1 is always shown as a bot, whatever the toggle or fill count.
         // Every sprite on it is tinted white, not only the outline.
-        if (this.playerCount != 1)
+        if (playerCount != 1)
         {
-            playerTextMesh.text = this.playerCount + " Players";
+            playerTextMesh.text = playerCount + " Players";
         }
         else
         {
-            playerTextMesh.text = this.playerCount + " Player";
+            playerTextMesh.text = playerCount + " Player";
 
             //enable bot
             menuCars[1].SetActive(true);

@@ -27,7 +27,7 @@ public class RaceTests
     {
         car.GetComponent<CarMovement>().enabled = false;
         car.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-        car.transform.position = Play.Find<CheckPointPath>().GetNodesList()[checkPoint].transform.position;
+        car.transform.position = Play.Find<CheckPointPath>().GetCheckPoints()[checkPoint].transform.position;
         Host.Frame();
         car.transform.position = Vector3.zero;
         Host.Frame();
@@ -203,7 +203,7 @@ public class RaceTests
         Race(bots: false);
         GameObject car = Play.Car(0);
         CarCheckPointChecker checker = car.GetComponent<CarCheckPointChecker>();
-        CheckPoint first = Play.Find<CheckPointPath>().GetNodesList()[0];
+        CheckPoint first = Play.Find<CheckPointPath>().GetCheckPoints()[0];
         Pass(car, 1);
         Assert.Equal(0, checker.nextCheckPointIndex);
 
